@@ -15,7 +15,7 @@ public class Collider : Component
 public class BoxCollider : Collider
 {
     public Vector3 center;
-    public Vector3 size = new Vector3(1, 1, 1);
+    public Vector3 size = Vector3.one;
 
     internal Vector3 min => transform.position + center - size / 2;
     internal Vector3 max => transform.position + center + size / 2;

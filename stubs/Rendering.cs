@@ -30,7 +30,6 @@ public class Animator : Component
 
 public class Camera : Component
 {
-    /// <summary>The camera of the first active object tagged MainCamera.</summary>
     public static Camera main =>
         Engine.objects.Where(o => o.activeInHierarchy && o.CompareTag("MainCamera")).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 

@@ -15,7 +15,7 @@ public abstract class Level
         LayerMask.names[8] = "Floor";
     }
 
-    /// <summary>An object holding the other components, then T; with a 1x1x1 box (a trigger if asked) unless trigger is null.</summary>
+    /// <summary>An object holding the others, then T, and unless trigger is null a 1x1x1 box.</summary>
     protected static T Make<T>(float x, float y, float z, bool? trigger, params Type[] others) where T : Component
     {
         GameObject go = new GameObject(typeof(T).Name);

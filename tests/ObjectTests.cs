@@ -57,7 +57,7 @@ public class ObjectTests : Level
         Assert.Equal(-0.4, body.velocity.x, 4);
     }
 
-    /// <summary>A pad with its hidden tube as first child and its trigger, as a level places them.</summary>
+    /// <summary>A pad whose first child is its hidden tube, with its trigger.</summary>
     static TransportObject Pad(float x, int state)
     {
         Renderer pad = Make<Renderer>(x, 0, 0, null);
