@@ -23,9 +23,7 @@ public class CircuitTests : Level
     [Fact]
     public void ChargeSoundPlaysWhileTheCubeSlidesUnlessThePlayerTouchesIt()
     {
-        Rigidbody cube = Cube(0, 0, 0, 0).GetComponent<Rigidbody>(), player = Make<Rigidbody>(-10, 0, 0, false);
-        player.gameObject.tag = "Player";
-        player.useGravity = false;
+        Rigidbody cube = Cube(0, 0, 0, 0).GetComponent<Rigidbody>(), player = Body(-10, 0, 0, "Player");
         cube.velocity = player.velocity = new Vector3(1, 0, 0);
         Steps(1);
         Assert.Contains("Play_carga", AkSoundEngine.posted);

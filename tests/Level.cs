@@ -44,14 +44,22 @@ public abstract class Level
     /// <summary>A circuit cube that shows its own state, on a body that gravity leaves alone.</summary>
     protected static CircuitCube Cube(float x, float y, float z, int state)
     {
-        CircuitCube c = Make<CircuitCube>(x, y, z, false, typeof(Rigidbody), typeof(Renderer));
-        c.gameObject.tag = "CubeCircuit";
-        c.GetComponent<Rigidbody>().useGravity = false;
+        CircuitCube c = Body(x, y, z, "CubeCircuit").gameObject.AddComponent<CircuitCube>();
+        c.gameObject.AddComponent<Renderer>();
         c.cube = c.gameObject;
         c.onMaterial = on;
         c.offMaterial = off;
         c.state = state;
         return c;
+    }
+
+    /// <summary>A tagged body with a box, that gravity leaves alone.</summary>
+    protected static Rigidbody Body(float x, float y, float z, string tag)
+    {
+        Rigidbody body = Make<Rigidbody>(x, y, z, false);
+        body.gameObject.tag = tag;
+        body.useGravity = false;
+        return body;
     }
 
     protected static void Steps(int count)

@@ -4,14 +4,6 @@ using Xunit;
 
 public class ObjectTests : Level
 {
-    static Rigidbody Body(float x, float z, string tag)
-    {
-        Rigidbody body = Make<Rigidbody>(x, 0, z, false);
-        body.gameObject.tag = tag;
-        body.useGravity = false;
-        return body;
-    }
-
     [Fact]
     public void AttractRepelPushesListedBodiesWeakerWithDistanceAndPullsWhenNegative()
     {
@@ -19,7 +11,7 @@ public class ObjectTests : Level
         AttractRepelObject puller = Make<AttractRepelObject>(100, 0, 0, null);
         puller.tags = new[] { "Metal" };
         puller.strength = -5;
-        Rigidbody pushed = Body(2, 0, "Metal"), ignored = Body(0, 2, "Wood"), pulled = Body(102, 0, "Metal");
+        Rigidbody pushed = Body(2, 0, 0, "Metal"), ignored = Body(0, 0, 2, "Wood"), pulled = Body(102, 0, 0, "Metal");
         Steps(1);
         Assert.Equal(3 * 0.02, pushed.velocity.x, 4);
         Assert.Equal(0, ignored.velocity.magnitude);
@@ -36,7 +28,7 @@ public class ObjectTests : Level
         magnet.magnet_off = off;
         magnet.GetComponent<AttractRepelObject>().tags = new[] { "CubeCircuit" };
         magnet.GetComponent<AttractRepelObject>().strength = 0;
-        Rigidbody cube = Body(3, 0, "CubeCircuit"), player = Body(0, 0, "Player");
+        Rigidbody cube = Body(3, 0, 0, "CubeCircuit"), player = Body(0, 0, 0, "Player");
         Steps(2);
         Assert.Same(on, magnet.GetComponent<Renderer>().material);
         Assert.True(cube.velocity.x < 0);
@@ -110,7 +102,7 @@ public class ObjectTests : Level
         winfx win = Make<winfx>(0, 0, 0, true);
         win.level = "Level2";
         win.timeNext = 1;
-        Body(0, 0, "Player");
+        Body(0, 0, 0, "Player");
         Steps(50);
         Assert.Contains("WINFX", AkSoundEngine.posted);
         Assert.Contains("WINFX=0.02", AkSoundEngine.posted);
