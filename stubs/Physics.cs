@@ -89,13 +89,13 @@ public static class Physics
     /// <summary>Moves the bodies, pushes them out of static boxes, then sends Enter, Stay and Exit.</summary>
     internal static void Step()
     {
-        BoxCollider[] boxes = Boxes();
+        BoxCollider[] boxes = Boxes(), walls = boxes.Where(b => !b.isTrigger && b.GetComponent<Rigidbody>() == null).ToArray();
         foreach (Rigidbody body in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
         {
             body.Step();
             foreach (BoxCollider own in body.GetComponents<BoxCollider>().Where(c => !c.isTrigger))
             {
-                foreach (BoxCollider wall in boxes.Where(b => !b.isTrigger && b.GetComponent<Rigidbody>() == null))
+                foreach (BoxCollider wall in walls)
                 {
                     float[] depth = { Overlap(own, wall, 0), Overlap(own, wall, 1), Overlap(own, wall, 2) };
                     int axis = Array.IndexOf(depth, depth.Min());
