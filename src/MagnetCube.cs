@@ -15,6 +15,7 @@ public class MagnetCube : MonoBehaviour
     private Collider[] trigger;
     private AttractRepelObject magnet;
     private Renderer render;
+    private int inside;
     void Start()
     {
 
@@ -30,14 +31,15 @@ public class MagnetCube : MonoBehaviour
     }
 
     /// <summary>
-    /// The attractor has strength only while a tagged object is inside the trigger. On exit the
-    /// strength is set to zero, which stops the force.
+    /// The attractor has strength only while a tagged object is inside the trigger. When the last
+    /// leaves, the strength is set to zero, which stops the force.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
 
         for (int i = 0; i < tags.Length; i++) {
             if (other.CompareTag(tags[i])) {
+                inside++;
                 render.material = magnet_on;
                 magnet.strength = this.strength;
             }
@@ -48,7 +50,7 @@ public class MagnetCube : MonoBehaviour
     {
 
         for (int i = 0; i < tags.Length; i++) {
-            if (other.CompareTag(tags[i])) {
+            if (other.CompareTag(tags[i]) && --inside == 0) {
                 render.material = magnet_off;
                 magnet.strength = 0;
             }

@@ -14,6 +14,8 @@ public class PlayerController : MonoBehaviour
     public int runSpeedFactorAnimation = 2;
     public float boostDuration = 2f;
     bool isStop = false;
+    bool isDead = false;
+    bool jumpPressed = false;
     float runSpeed;
     Coroutine runRoutine;
     /// <summary>
@@ -54,6 +56,10 @@ public class PlayerController : MonoBehaviour
 
     void Update() {
 
+        if (Input.GetButtonDown("Jump")) {
+            jumpPressed = true;
+        }
+
         RaycastHit hitInfo;
         if(Physics.Raycast(transform.position, -Vector3.up, out hitInfo, Mathf.Infinity, floorMask)) 
         {
@@ -82,7 +88,8 @@ public class PlayerController : MonoBehaviour
 
         float horizontal = Input.GetAxisRaw("Horizontal");
         float vertical = Input.GetAxisRaw("Vertical");
-        bool jumpState = Input.GetButtonDown("Jump") && grounded;
+        bool jumpState = jumpPressed && grounded;
+        jumpPressed = false;
 
         Move(horizontal, vertical, jumpState);
         Jump(jumpState);
@@ -199,6 +206,8 @@ public class PlayerController : MonoBehaviour
 
     public IEnumerator Die()
     {
+        if (isDead) yield break;
+        isDead = true;
         // Freezing all axes holds the body in place for the one-second death animation. Afterwards
         // only rotation stays frozen.
         playerRigidbody.constraints = RigidbodyConstraints.FreezeAll;
@@ -207,6 +216,7 @@ public class PlayerController : MonoBehaviour
         transform.position = spawnPoint.position;
         playerRigidbody.constraints = RigidbodyConstraints.FreezeRotation;
         anim.SetBool("Died", false);
+        isDead = false;
     }
 
     /// <summary>

@@ -16,6 +16,7 @@ public class TransportObject : MonoBehaviour
 
     Collider entryPoint;
     private PlayerController playerObject;
+    private Coroutine transport;
     private Renderer parentRenderer;
 
     private GameObject tube;
@@ -54,7 +55,9 @@ public class TransportObject : MonoBehaviour
                     if (other.CompareTag(tags[i]))
                     {
                         playerObject.setStop(true);
-                        StartCoroutine(transportPlayer(other));
+                        if (transport == null) {
+                            transport = StartCoroutine(transportPlayer(other));
+                        }
                         // The player is held at the pad centre until the delayed move finishes.
                         playerObject.transform.position = this.transform.position;
                     }
@@ -109,6 +112,7 @@ public class TransportObject : MonoBehaviour
 
         this.parentRenderer.material = offMaterial;
         this.tube.SetActive(false);
+        this.transport = null;
     }
 
 }

@@ -8,9 +8,9 @@ public class winfx : MonoBehaviour {
 
 
 	/// <summary>
-	/// Called every physics step while a collider stays inside.
+	/// Called once when a collider enters.
 	/// </summary>
-	void OnTriggerStay (Collider other) {
+	void OnTriggerEnter (Collider other) {
 		if (other.gameObject.tag == "Player") {
 			AkSoundEngine.PostEvent ("WINFX", gameObject);
 			// Wraps time into 0–1900; at 2000 seconds this sends 100.

@@ -30,14 +30,17 @@ public static class Engine
         steps = 0;
     }
 
-    public static void Step()
+    public static void Step(bool fixedStep = true)
     {
         MonoBehaviour[] starting = unstarted.Where(b => b.gameObject.activeInHierarchy).ToArray();
         unstarted.RemoveAll(starting.Contains);
         foreach (MonoBehaviour b in starting) b.Call("Awake");
         foreach (MonoBehaviour b in starting) b.Call("Start");
-        foreach (GameObject go in objects.ToArray()) go.SendMessage("FixedUpdate");
-        Physics.Step();
+        if (fixedStep)
+        {
+            foreach (GameObject go in objects.ToArray()) go.SendMessage("FixedUpdate");
+            Physics.Step();
+        }
         foreach (GameObject go in objects.ToArray()) go.SendMessage("Update");
         foreach (Coroutine c in routines.ToArray())
         {

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's maths types (Vector3, Quaternion, Mathf, Color): only what the
-// game's scripts and a host use, written from their calls.
+// Stand-in for the Unity engine's maths types (Vector3, Quaternion, Mathf, Color).
 using System;
 using System.Globalization;
 

@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine's physics: axis-aligned boxes, bodies with gravity and forces that
-// rest on and stop at static boxes, contact messages, sphere overlaps and ray casts. No rotated
-// boxes, no friction, no bodies pushing each other.
+// Stand-in for the Unity engine's physics: axis-aligned boxes, gravity, forces, contacts and ray
+// casts; no rotation, friction or bodies pushing each other.
 using System;
 using System.Collections.Generic;
 using System.Linq;

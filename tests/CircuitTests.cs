@@ -16,8 +16,11 @@ public class CircuitTests : Level
         Steps(1);
         Assert.Same(off, cube.GetComponent<Renderer>().material);
         cube.state = 1;
+        Input.axes["Horizontal"] = -1;
         Steps(1);
         Assert.Equal(RigidbodyConstraints.FreezeAll, p.GetComponent<Rigidbody>().constraints);
+        Steps(60);
+        Assert.True(p.transform.position.x < p.spawnPoint.position.x);
     }
 
     [Fact]

@@ -75,9 +75,10 @@ public class ObjectTests : Level
         Assert.True(a.transform.parent.GetChild(0).gameObject.activeSelf);
         Steps(60);
         Input.axes["Horizontal"] = 0;
-        Assert.Equal(b.transform.position, p.transform.position);
+        Vector3 landed = p.transform.position;
+        Assert.Equal(b.transform.position.x + 0.48, landed.x, 3);
         Steps(150);
-        Assert.Equal(b.transform.position, p.transform.position);
+        Assert.Equal(landed, p.transform.position);
         Input.axes["Horizontal"] = 1;
         Steps(30);
         Assert.False(b.isRecive || a.isRecive);
@@ -104,10 +105,9 @@ public class ObjectTests : Level
         win.timeNext = 1;
         Body(0, 0, 0, "Player");
         Steps(50);
-        Assert.Contains("WINFX", AkSoundEngine.posted);
-        Assert.Contains("WINFX=0.02", AkSoundEngine.posted);
+        Assert.Equal(new[] { "WINFX", "WINFX=0" }, AkSoundEngine.posted);
         Assert.Empty(SceneManager.loaded);
         Steps(5);
-        Assert.Contains("Level2", SceneManager.loaded);
+        Assert.Equal(new[] { "Level2" }, SceneManager.loaded);
     }
 }

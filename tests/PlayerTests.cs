@@ -21,6 +21,7 @@ public class PlayerTests : Level
         hovering.GetComponent<Rigidbody>().useGravity = false;
         Steps(2);
         Input.pressed.Add("Jump");
+        Engine.Step(false);
         Steps(1);
         Assert.Equal(5 - 0.1962, p.GetComponent<Rigidbody>().velocity.y, 3);
         Assert.Equal(0, hovering.GetComponent<Rigidbody>().velocity.y);
