@@ -178,7 +178,7 @@ public class PlayerController : MonoBehaviour
 
         bool isRight = horizontal > 0 && vertical == 0;
         bool isLeft = horizontal < 0 && vertical == 0;
-        bool isWaifu = horizontal == 0 && vertical > 0;
+        bool isForward = horizontal == 0 && vertical > 0;
         bool isBack = horizontal == 0 && vertical < 0;
 
         if(runState) {
@@ -200,7 +200,7 @@ public class PlayerController : MonoBehaviour
         anim.SetBool("Teleport", isStop);
         anim.SetBool("Walk", isMoving);
         anim.SetBool("Side", isLeft || isRight);
-        anim.SetBool("Down", isWaifu);
+        anim.SetBool("Down", isForward);
         anim.SetBool("Up", isBack);
     }
 
