@@ -121,7 +121,7 @@ public class PlayerController : MonoBehaviour
         {
             vertical = 0;
             horizontal = 0;
-            playerRigidbody.velocity = new Vector3(0,0,0);
+            playerRigidbody.velocity = Vector3.zero;
         }else {
               movement.Set(horizontal, 0f, vertical);
               // Input is rotated by the player's yaw, so movement follows its facing.
@@ -143,7 +143,7 @@ public class PlayerController : MonoBehaviour
         {
             // Clearing the whole velocity first makes every jump the same height, whatever the
             // falling speed.
-            playerRigidbody.velocity = Vector3.up * 0f;
+            playerRigidbody.velocity = Vector3.zero;
             playerRigidbody.AddForce(Vector3.up * jumpForce + movement);
         }
     }
