@@ -28,7 +28,6 @@ public class AutomaticCircuit : MonoBehaviour
         }
 
         this.state = this.state == 0 ? 1 : 0;
-;
     }
 
 }

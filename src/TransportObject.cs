@@ -76,10 +76,9 @@ public class TransportObject : MonoBehaviour
 
     }
 
-    float sumPosition(Vector3 array)
+    float sumPosition(Vector3 position)
     {
-        float sum = array.x + array.y + array.z;
-        return sum;
+        return position.x + position.y + position.z;
     }
 
     void OnTriggerExit(Collider other)
