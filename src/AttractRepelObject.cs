@@ -4,7 +4,7 @@ public class AttractRepelObject : MonoBehaviour
 {
     public string[] tags;
     public float effectRadius = 5f; // Radio de efecto para atraer/repeler elementos del juego
-    public float strength = 5f; // Intensidad de atracci√≥n/repulsi√≥n de los elementos del juego
+    public float strength = 5f; // Intensidad de atracción/repulsión de los elementos del juego
 
 
 
@@ -19,14 +19,14 @@ public class AttractRepelObject : MonoBehaviour
 
         Collider[] colliders = Physics.OverlapSphere(transform.position, effectRadius);
 
-        // Iterar sobre cada elemento del juego y calcular la fuerza de atracci√≥n/repulsi√≥n
+        // Iterar sobre cada elemento del juego y calcular la fuerza de atracción/repulsión
         foreach (Collider collider in colliders)
         {
 
             GameObject hitObject = collider.gameObject;
             Rigidbody hitRigidbody = hitObject.GetComponent<Rigidbody>();
 
-            // Verificar si el elemento tiene una etiqueta v√°lida
+            // Verificar si el elemento tiene una etiqueta válida
             bool hasValidTag = false;
             // Only objects whose tag is in the list are affected, and an empty list affects
             // nothing.
@@ -50,7 +50,7 @@ public class AttractRepelObject : MonoBehaviour
                 // For example, radius 5, strength 5 and distance 2 give (5-2)/5*5 = 3.
                 float forceMagnitude = (effectRadius - distance) / effectRadius * strength;
 
-                // Aplicar fuerza de atracci√≥n o repulsi√≥n
+                // Aplicar fuerza de atracción o repulsión
                 hitRigidbody.AddForce(normalizedDirection * forceMagnitude);
             }
         }

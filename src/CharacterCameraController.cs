@@ -3,7 +3,7 @@ using UnityEngine;
 public class CharacterCameraController : MonoBehaviour
 {
     public Transform target; // El personaje
-    Vector3 offset; // Desplazamiento inicial entre la c√°mara y el personaje
+    Vector3 offset; // Desplazamiento inicial entre la cámara y el personaje
     public float smoothing = 5f; // Suavizado del seguimiento
 
     void Start()
